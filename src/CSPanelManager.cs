@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class CSPanelManager : MonoBehaviour {
+
+    public PanelManager _panelManager;
+    public Animator _searchPanel;
+    public Animator _matchPanel;
+
+    /// <summary>
+    /// With a match core present, the match panel opens only once its status has left CSMS_None;
+    /// with no core, the search panel opens.
+    /// </summary>
+    void OnEnable()
+    {
+        if(CSMatchCore.share != null)
+        {
+            if(CSMatchCore.share.Status != CSMatchCore.CSMatchStatus.CSMS_None)
+            {
+                _panelManager.OpenPanel(_matchPanel);
+            }
+        }
+        else
+        {
+            _panelManager.OpenPanel(_searchPanel);
+        }
+    }
+}
