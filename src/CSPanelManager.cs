@@ -7,14 +7,14 @@ public class CSPanelManager : MonoBehaviour {
     public Animator _matchPanel;
 
     /// <summary>
-    /// With a match core present, the match panel opens only once its status has left CSMS_None;
+    /// With a match core present, the match panel opens only once its status has left CSStatus.NONE;
     /// with no core, the search panel opens.
     /// </summary>
     void OnEnable()
     {
         if(CSMatchCore.share != null)
         {
-            if(CSMatchCore.share.Status != CSMatchCore.CSMatchStatus.CSMS_None)
+            if(CSMatchCore.share.Status != CSStatus.NONE)
             {
                 _panelManager.OpenPanel(_matchPanel);
             }

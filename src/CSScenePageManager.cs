@@ -67,7 +67,7 @@ public class CSScenePageManager : MonoBehaviour {
             // Tournament pages get an empty description; GetDesc is unused here.
             string desc = string.Empty;
 
-			ScenePage sp = pageGo.GetComponent<ScenePage>();
+			ClassicScenePage sp = pageGo.GetComponent<ClassicScenePage>();
             sp.InitPage(i, fee,prize,online,desc);
 			sp.AddClickListener(SelectScene);
         }
@@ -87,7 +87,7 @@ public class CSScenePageManager : MonoBehaviour {
 		{
 			if (i != index)
 			{
-				ScenePage sp = pages[i].GetComponent<ScenePage>();
+				ClassicScenePage sp = pages[i].GetComponent<ClassicScenePage>();
 				sp.TurnToFront();
 			}
 		}

@@ -21,6 +21,7 @@ public class ClassicScenePage : MonoBehaviour, IPointerClickHandler
     public Text _moneyCountText;
     public Text _payText;
     public Text _onlineText;
+    public Text _descText;
     public Image _backImage;
 
     public Sprite[] _titleSprites;
@@ -28,6 +29,7 @@ public class ClassicScenePage : MonoBehaviour, IPointerClickHandler
     public Sprite[] _backSprites;
 
     private int _index;
+    private System.Action<int> _clickListener;
 
     /// <summary>
     /// While the back is showing, a tap only flips it to the front and never starts a match.
@@ -37,6 +39,10 @@ public class ClassicScenePage : MonoBehaviour, IPointerClickHandler
         if(_backSide.activeSelf)
         {
             TurnToFront();
+        }
+        else if (_clickListener != null)
+        {
+            _clickListener(_index);
         }
         else
         {
@@ -77,6 +83,21 @@ public class ClassicScenePage : MonoBehaviour, IPointerClickHandler
         _frontImage.sprite = _frontSprites[index];
 
         _backImage.sprite = _backSprites[index];
+    }
+
+    public void InitPage(int index, int fee, int prize, int online, string desc)
+    {
+        InitPage(index);
+
+        _payText.text = fee.ToString();
+        _moneyCountText.text = prize.ToString();
+        _onlineText.text = online.ToString();
+        _descText.text = desc;
+    }
+
+    public void AddClickListener(System.Action<int> listener)
+    {
+        _clickListener = listener;
     }
 
     public void TurnToBack()

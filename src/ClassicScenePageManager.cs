@@ -63,7 +63,7 @@ public class ClassicScenePageManager : MonoBehaviour {
             int online = UnityEngine.Random.Range(100, 2000);
             string desc = GetDesc(i);
 
-			ScenePage sp = pageGo.GetComponent<ScenePage>();
+			ClassicScenePage sp = pageGo.GetComponent<ClassicScenePage>();
             sp.InitPage(i, fee,prize,online,desc);
 			sp.AddClickListener(SelectScene);
         }
@@ -80,7 +80,7 @@ public class ClassicScenePageManager : MonoBehaviour {
 		{
 			if (i != index)
 			{
-				ScenePage sp = pages[i].GetComponent<ScenePage>();
+				ClassicScenePage sp = pages[i].GetComponent<ClassicScenePage>();
 				sp.TurnToFront();
 			}
 		}

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns on only the controller matching the chosen single mode; an unknown mode turns none on, and
-/// none is ever turned off here.
+/// Turns on only the controller of the chosen play model: the tutorial, the classic match, the
+/// tournament, or in single play the one matching the chosen single mode; an unknown mode turns
+/// none on, and none is ever turned off here.
 /// </summary>
 public class ModelSelectController : MonoBehaviour
 {
@@ -12,9 +13,24 @@ public class ModelSelectController : MonoBehaviour
     public GameObject _notmissController;
     public GameObject _freethrowController;
     public GameObject _3PointController;
+    public GameObject _newGuideController;
+    public GameObject _classicController;
+    public GameObject _championshipsController;
 
     void OnEnable ()
     {
+        switch (GlobalData.share._playModel)
+        {
+            case ControllerMode.NewGuide:
+                _newGuideController.SetActive(true);
+                return;
+            case ControllerMode.Classic:
+                _classicController.SetActive(true);
+                return;
+            case ControllerMode.Tourament:
+                _championshipsController.SetActive(true);
+                return;
+        }
         switch (GlobalData.share._singleType)
         {
             case SingleType.CHALLENGE:

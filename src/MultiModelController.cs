@@ -114,8 +114,8 @@ public class MultiModelController : GameController
         {
             _player.Energy -= 0.1f * _energyDecreaseAmp;
 
-            // The doubled score factor ends only when energy lands exactly on 0, so the drain step
-            // must divide the energy values reached.
+            // The doubled score factor ends when energy reaches 0; GamePlayer clamps energy at 0,
+            // so the last step lands on it whatever the drain step.
             if (_player.Energy == 0)
             {
                 _player.ScoreFactor = 1;
@@ -291,8 +291,8 @@ public class MultiModelController : GameController
         //进球后能量增加
         if (!player.EnergyBonus)
         {
-            // Energy rises only while the bonus is off; with the default 40 it goes 40, 80, 120,
-            // so the exact check for 100 needs an increase that reaches 100 precisely.
+            // Energy rises only while the bonus is off; with the default 40 it goes 40, 80, then
+            // 100, as GamePlayer caps it at 100, so the check for 100 fires on the third goal.
             player.Energy += _energyIncreaseAmp;
             if (player.Energy == 100)
             {
