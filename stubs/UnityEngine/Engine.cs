@@ -114,22 +114,11 @@ namespace UnityEngine
             DG.Tweening.DOTween.KillAll();
         }
 
-        /// <summary>One frame: Start, fixed-update waits, Update, coroutines, tweens, end of frame, destroys, scene loads.</summary>
+        /// <summary>One frame: async scene loads, Start, fixed-update waits, Update, coroutines, tweens, end of frame, destroys, scene loads.</summary>
         public static void Step()
         {
             Time.Advance(FrameTime);
             Input.Latch();
-            foreach (Component c in _all.ToArray())
-                if (Live(c) && !c._started) { c._started = true; Call(c, "Start"); }
-            Resume(co => co._wait is WaitForFixedUpdate && co._frame < Time.frameCount);
-            foreach (Component c in _all.ToArray())
-                if (Live(c) && c._started) Call(c, "Update");
-            Resume(co => Ready(co._wait, co._frame));
-            DG.Tweening.DOTween.Tick(Time.deltaTime);
-            Resume(co => co._wait is WaitForEndOfFrame);
-            foreach (Object o in _toDestroy.ToArray()) DestroyNow(o);
-            _toDestroy.Clear();
-            _all.RemoveAll(c => c._destroyed);
             foreach (AsyncOperation op in _loads.ToArray())
             {
                 op.progress = Math.Min(0.9f, op.progress + 0.1f);
@@ -141,6 +130,17 @@ namespace UnityEngine
                     op.isDone = true;
                 }
             }
+            foreach (Component c in _all.ToArray())
+                if (Live(c) && !c._started) { c._started = true; Call(c, "Start"); }
+            Resume(co => co._wait is WaitForFixedUpdate && co._frame < Time.frameCount);
+            foreach (Component c in _all.ToArray())
+                if (Live(c) && c._started) Call(c, "Update");
+            Resume(co => Ready(co._wait, co._frame));
+            DG.Tweening.DOTween.Tick(Time.deltaTime);
+            Resume(co => co._wait is WaitForEndOfFrame);
+            foreach (Object o in _toDestroy.ToArray()) DestroyNow(o);
+            _toDestroy.Clear();
+            _all.RemoveAll(c => c._destroyed);
             if (_pendingScene != null) LoadScene(_pendingScene);
         }
 

@@ -1,0 +1,138 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Launch, the loading screen, the tutorial and shooting (issue 4).</summary>
+public class StartTests : GameTest
+{
+    const string Tip = "Canvas/NewGuide/Tip";
+
+    [Fact]
+    public void FirstLaunchLoadsTheTutorialInS3()
+    {
+        Launch(guideDone: false);
+        Assert.Equal("LoadingScene", Scene);
+        Run("wait 5");
+        Assert.Equal("S3", Scene);
+        Assert.True(Shown(Tip));
+        NoErrors();
+    }
+
+    [Fact]
+    public void LaterLaunchOpensTheMainMenu()
+    {
+        Launch();
+        Assert.Equal("MenuScene", Scene);
+        Assert.True(Shown("Canvas/Main/Single"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void LoadingCountsToHundredThenShowsTheNextSceneWithInGameMusic()
+    {
+        Engine.LoadScene("StartScene");
+        Engine.Step();
+        List<int> shown = new List<int>();
+        while (Scene == "LoadingScene")
+        {
+            shown.Add(int.Parse(Text("Canvas/Loading/Progress").TrimEnd('%')));
+            Engine.Step();
+        }
+        Assert.Equal(0, shown[0]);
+        Assert.Equal(100, shown[shown.Count - 1]);
+        for (int i = 1; i < shown.Count; i++)
+            Assert.InRange(shown[i] - shown[i - 1], 0, 1);
+        Assert.Equal("S3", Scene);
+        AudioSource music = GameObject.Find("Global/Music").GetComponent<AudioSource>();
+        Assert.True(music.isPlaying);
+        Assert.Equal("OutGame", music.clip.name);
+        Assert.Equal(0.2f, music.volume);
+        NoErrors();
+    }
+
+    /// <summary>Taps on after the typed tip has shown.</summary>
+    static void TapOn()
+    {
+        Run("wait 1.5", "click " + Tip + "/Layer", "wait 1.2");
+    }
+
+    static void ShootAndScore(params string[] contacts)
+    {
+        Shoot();
+        foreach (string tag in contacts)
+            Run("hit player " + tag);
+        Run("hit player Goal", "wait 1.8");
+    }
+
+    [Fact]
+    public void TutorialTeachesTheShotsAndPaysItsBonus()
+    {
+        Launch(guideDone: false, coins: 10, cash: 1);
+        Run("wait 5");
+        TapOn();
+        Assert.Equal("Press your finger at the ball! THEN swing the ball straight forward!", Text(Tip + "/Guide"));
+        Run("drag 320 200 320 560", "wait 1.2");
+        Assert.Equal("Adjust the angle and strength , then release!", Text(Tip + "/Guide"));
+
+        ShootAndScore();
+        Run("wait 1");
+        Assert.Equal("Well done! You already know how to shoot, let's shoot 3 baskets!", Text(Tip + "/Guide"));
+        TapOn();
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.Equal(Color.gray, GameObject.Find(Tip + "/BallPanel/Ball" + i).GetComponent<Image>().color);
+            ShootAndScore();
+            if (i < 2)
+                Assert.Equal(Color.white, GameObject.Find(Tip + "/BallPanel/Ball" + i).GetComponent<Image>().color);
+        }
+        Run("wait 1");
+        Assert.Equal("Good job! Let's try to get a backboard bonus!", Text(Tip + "/Guide"));
+        TapOn();
+        Assert.True(HoopCore.share.IsBonusShow);
+        ShootAndScore("Board");
+
+        Assert.Equal("100", Text("Canvas/NewGuide/Reward/Coin"));
+        Assert.Equal("5", Text("Canvas/NewGuide/Reward/Cash"));
+        Assert.Equal(110, Coins);
+        Assert.Equal(6, Cash);
+        Assert.Equal(0, PlayerPrefs.GetInt("New_Guide", 1));
+        Run("click Canvas/NewGuide/Reward/Home");
+        Assert.Equal("MenuScene", Scene);
+        Assert.True(Shown("Canvas/Main/Single"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TutorialMissSendsBackToTheDragStep()
+    {
+        Launch(guideDone: false);
+        Run("wait 5");
+        TapOn();
+        Run("drag 320 200 320 560", "wait 1.2");
+        Shoot();
+        Run("hit player Floor", "wait 1.5");
+        Assert.Equal("Press your finger at the ball! THEN swing the ball straight forward!", Text(Tip + "/Guide"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TutorialSkipAsksPausesAndLeavesWithoutReward()
+    {
+        Launch(guideDone: false, coins: 10);
+        Run("wait 5", "click " + Tip + "/Skip");
+        string dialog = Tip + "/ConfirmDialog(Clone)";
+        Assert.Equal("Are you sure to skip the guide and can't get the new guide bonus?", Text(dialog + "/Content"));
+        Assert.Equal(0f, Time.timeScale);
+        Run("click " + dialog + "/Cancel");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Shown(dialog));
+
+        Run("click " + Tip + "/Skip", "click " + dialog + "/Confirm");
+        Assert.Equal("MenuScene", Scene);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0, PlayerPrefs.GetInt("New_Guide", 1));
+        Assert.Equal(10, Coins);
+        NoErrors();
+    }
+}
