@@ -70,8 +70,13 @@ public static partial class Scenes
         CSPanelManager cs = csMatch.gameObject.AddComponent<CSPanelManager>();
         cs._panelManager = Add<PanelManager>("PanelManager", csMatch.transform);
         cs._searchPanel = Panel("Search", csMatch.transform);
-        Matcher(cs._searchPanel.transform);
+        cs._matcher = Matcher(cs._searchPanel.transform);
         cs._matchPanel = Panel("Bracket", csMatch.transform);
+        cs._mathPanels = new CSMathPanel[4];
+        for (int i = 0; i < 4; i++)
+            cs._mathPanels[i] = MathPanel("Match_" + i, cs._matchPanel.transform);
+        cs._playButton = Btn("Play", cs._matchPanel.transform, cs, "Play").gameObject;
+        cs._endButton = Btn("End", cs._matchPanel.transform, cs, "End").gameObject;
 
         FacebookDialog fb = facebook.AddComponent<FacebookDialog>();
         fb.facebookRankingLayer = facebookRank;
@@ -106,6 +111,16 @@ public static partial class Scenes
         rolling.damp = 2;
         rolling.matchEffect = Add<ParticleSystem>("Effect", rolling.transform);
         return rolling;
+    }
+
+    static CSMathPanel MathPanel(string name, Transform parent)
+    {
+        CSMathPanel panel = Add<CSMathPanel>(name, parent);
+        panel._names = new[] { Label("Name1", panel.transform, "???"), Label("Name2", panel.transform, "???") };
+        panel._heads = new[] { Img("Head1", panel.transform), Img("Head2", panel.transform) };
+        panel._medals = new[] { Img("Medal1", panel.transform, false), Img("Medal2", panel.transform, false) };
+        panel._grayColor = Color.gray;
+        return panel;
     }
 
     // ---- the menu's prefabs --------------------------------------------------------------
