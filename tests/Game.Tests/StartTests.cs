@@ -135,4 +135,54 @@ public class StartTests : GameTest
         Assert.Equal(10, Coins);
         NoErrors();
     }
+
+    const string Hud = "Canvas/Arcade/Main/";
+
+    [Fact]
+    public void ShootingScoresByContactsAndTheFullEnergyBarDoubles()
+    {
+        Launch();
+        Run("click Canvas/Main/Single", "click Canvas/Single_Player/Play_1", "wait 5", "wait 1");
+        Shoot();
+        Run("hit player Goal");
+        Assert.Equal("0", Text(Hud + "PlayerScore"));
+        Run("wait 3", "drag 320 200 320 400", "hit player Goal");
+        Assert.Equal("0", Text(Hud + "PlayerScore"));
+
+        ShootAndScore();
+        Assert.Equal("3", Text(Hud + "PlayerScore"));
+        ShootAndScore("Ring");
+        Assert.Equal("5", Text(Hud + "PlayerScore"));
+        Shoot();
+        Run("hit player Floor", "hit player Goal", "wait 1.8");
+        Assert.Equal("5", Text(Hud + "PlayerScore"));
+        Assert.Equal("4", Text(Hud + "BallPanel/Balls"));
+
+        int goals = 2;
+        while (Text(Hud + "PlayerEnergy/Factor") == "x1")
+        {
+            ShootAndScore();
+            Assert.InRange(++goals, 3, 6);
+        }
+        int score = int.Parse(Text(Hud + "PlayerScore"));
+        ShootAndScore();
+        Assert.Equal(score + 6, int.Parse(Text(Hud + "PlayerScore")));
+        score += 6;
+        Run("wait 11");
+        Assert.Equal("x1", Text(Hud + "PlayerEnergy/Factor"));
+
+        while (!HoopCore.share.IsBonusShow)
+            Run("wait 0.5");
+        int value = HoopCore.share.BonusValue;
+        HoopBonusType type = HoopCore.share.BonusType;
+        Shoot();
+        Run("hit player Board", "hit player Goal");
+        Assert.Equal(score + 2 + (type == HoopBonusType.SCORE ? value : 0), int.Parse(Text(Hud + "PlayerScore")));
+        Assert.Equal(type == HoopBonusType.BALL ? "5" : "4", Text(Hud + "BallPanel/Balls"));
+        SingleModelController arcade = (SingleModelController)GameController.share;
+        Assert.Equal(goals + 3, arcade._player.Shots);
+        Assert.Equal(goals + 2, arcade._player.Goals);
+        Assert.Equal(goals, arcade._player.MaxCombs);
+        NoErrors();
+    }
 }
