@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Lives on the kept Global object. Once MenuScene has loaded, it opens the menu panel named for
-/// currentMenu through Canvas/MenuManager.
+/// currentMenu through Canvas/MenuManager and plays the menu music.
 /// </summary>
 public class MainMenuManager : MonoBehaviour
 {
@@ -39,5 +39,6 @@ public class MainMenuManager : MonoBehaviour
         Transform canvas = GameObject.FindGameObjectWithTag("Canvas").transform;
         PanelManager menuMgr = canvas.Find("MenuManager").GetComponent<PanelManager>();
         menuMgr.OpenPanel(canvas.Find(_menuNames[(int)currentMenu]).GetComponent<Animator>());
+        GameBMGController.share.PlayOutGame();
     }
 }
