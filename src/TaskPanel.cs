@@ -110,7 +110,7 @@ public class TaskPanel : MonoBehaviour
 	public void GetReward (TaskProfile task)
 	{
 		_task = task;
-		// The mission is marked claimed before paying. Cash pays cash, None pays coins, and other
+		// The mission is marked claimed before paying. Cash pays cash, Coin pays coins, and other
 		// bonus types pay nothing here.
 		task.GetBonus = true;
 
@@ -118,7 +118,7 @@ public class TaskPanel : MonoBehaviour
 		{
 			GlobalData.share.AddUserMoney (MoneyType.Cash ,task.bonusCount);
 		}
-		else if(task.bonusType == TaskBonusType.None)
+		else if(task.bonusType == TaskBonusType.Coin)
 		{
 			GlobalData.share.AddUserMoney (MoneyType.Coin ,task.bonusCount);
 		}
