@@ -73,6 +73,7 @@ namespace UnityEngine.UI
 
     public class Button : Behaviour
     {
+        [Serializable]
         public class ButtonClickedEvent : Events.UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
