@@ -66,9 +66,9 @@ public class SingleExtraUIManager : MonoBehaviour {
 
         _costText.text = _extraCost.ToString();
 
-        // Resets the countdown each time the panel opens. Timer is not started here, so the bar
-        // moves only if something else starts it.
+        // Resets the countdown each time the panel opens and starts it, a tenth of a second a step.
         _updateTime = _stayTime;
+        StartCoroutine(Timer(0.1f));
 
         if (GameSDKManager.share.HasVideo()) {
             _videoImage.gameObject.SetActive(true);
