@@ -393,20 +393,14 @@ namespace UnityEngine
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            List<Component> outer = _deferred;
-            _deferred = new List<Component>();
-            List<Component> created = _deferred;
-            GameObject clone;
-            try
+            GameObject clone = null;
+            Build(() =>
             {
                 clone = CloneTree(source, null, map);
                 foreach (KeyValuePair<Object, Object> pair in map.ToArray())
                     if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
                 clone.name = source.name + "(Clone)";
-            }
-            finally { _deferred = outer; }
-            if (outer != null) outer.AddRange(created);
-            else foreach (Component c in created) Wake(c);
+            });
             return original is GameObject ? clone : (Object)map[original];
         }
 
