@@ -250,6 +250,7 @@ public class SingleModelController : GameController
         while (!_isTimeOut)
         {
             yield return new WaitForSeconds(1);
+            if (_isTimeOut) break;
             LeftTime--;
             if (LeftTime > 0 && LeftTime <= 5)
             {

@@ -149,6 +149,9 @@ public class SingleModeTests : GameTest
         Assert.Equal("18", Text("Canvas/ThreePoint/Result/Score"));
         Assert.Equal("25", Text("Canvas/ThreePoint/Result/Shots"));
         Assert.Equal(18, PlayerPrefs.GetInt("SR_ThreePoint"));
+        Run("wait 3");
+        Assert.Equal(18 / 2 + 5 * 2, Coins);
+        Assert.True(Shown("Canvas/ThreePoint/Result"));
         Run("click Canvas/ThreePoint/Result/Buttons/Menu/Restart", "wait 65");
         Assert.False(Shown("Canvas/ThreePoint/Extra"));
         Assert.Equal("0", Text("Canvas/ThreePoint/Result/Score"));
