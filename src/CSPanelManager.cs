@@ -42,9 +42,11 @@ public class CSPanelManager : MonoBehaviour {
     {
         GlobalData.share.AddUserMoney(MoneyType.Coin, -GlobalData.share.GetTouramentEntryFee(GlobalData.share.GameSceneID - 1));
         GlobalData.share.AddCSMatchCore();
+        GameBMGController.share.PlaySearching();
 
         yield return new WaitUntil(() => { return _matcher.matchOver; });
 
+        GameBMGController.share.PlayOutGame();
         OpenMatchPanel();
     }
 

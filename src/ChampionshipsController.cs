@@ -25,6 +25,7 @@ public class ChampionshipsController : MultiModelController
     {
         base.Start();
         _gameTime = GlobalData.share.GetCurrentTouramentGameTime();
+        HoopCore.share.SetPercent(100, 0, 0);
         InitData();
         _menuManager.OpenPanel(_roundPanel);
     }

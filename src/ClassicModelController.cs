@@ -16,6 +16,7 @@ public class ClassicModelController : MultiModelController
     {
         base.Start();
         _gameTime = GlobalData.share.GetCurrentClassicGameTime();
+        HoopCore.share.SetPercent(100, 0, 0);
         InitData();
         Play();
     }

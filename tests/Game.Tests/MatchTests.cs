@@ -72,9 +72,19 @@ public class MatchTests : GameTest
         Assert.Equal("S1", Scene);
 
         Run("wait 3");
-        PlayMatch(2, 0);
+        while (!HoopCore.share.IsBonusShow)
+        {
+            Shoot();
+            Run("hit player Floor", "wait 1.5");
+        }
+        int bonus = HoopCore.share.BonusValue;
+        Shoot();
+        Run("hit player Board", "hit player Goal");
+        Assert.Equal((2 + bonus).ToString(), Text("Canvas/Classic/Main/PlayerScore"));
+        Run("wait 1.5");
+        PlayMatch(1, 0);
         Assert.True(Shown("Canvas/Classic/Over"));
-        Assert.Equal("6", Text("Canvas/Classic/Over/Player/Score"));
+        Assert.Equal((2 + bonus + 3).ToString(), Text("Canvas/Classic/Over/Player/Score"));
         Assert.Equal("0", Text("Canvas/Classic/Over/Competitor/Score"));
         Assert.Equal(170, Coins);
         Run("wait 4");
@@ -123,8 +133,10 @@ public class MatchTests : GameTest
 
         Run("click Canvas/Shop/Close", "click Canvas/CS_Select/PageView/Content/Page1", "wait 1");
         Assert.True(Shown("Canvas/CS_Match/Search/Matcher"));
+        Assert.Equal("Searching", GameObject.Find("Global/Music").GetComponent<AudioSource>().clip.name);
         Assert.Equal(50, Coins);
         Run("wait 3");
+        Assert.Equal("OutGame", GameObject.Find("Global/Music").GetComponent<AudioSource>().clip.name);
         Assert.Equal("Ann", Text(Bracket + "Match_0/Name1"));
         var names = new System.Collections.Generic.HashSet<string>();
         for (int i = 0; i < 4; i++)
