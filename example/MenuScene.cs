@@ -174,6 +174,7 @@ public static partial class Scenes
         page._payText = Label("Fee", page._frontSide.transform);
         page._moneyCountText = Label("Prize", page._frontSide.transform);
         page._onlineText = Label("Online", page._frontSide.transform);
+        Btn("Info", page._frontSide.transform, page, "TurnToBack");
         page._descText = Label("Desc", page._backSide.transform);
         page._backImage = Img("Image", page._backSide.transform);
         page._titleSprites = Sprites("StageTitle", 5);

@@ -5,7 +5,8 @@ using DG.Tweening;
 
 /// <summary>
 /// Pages laid side by side under content, pageWidth apart and named Page0, Page1, ...; SetPage
-/// moves content so that page shows and raises OnPageChanged.
+/// moves content so that page shows and raises OnPageChanged. A horizontal swipe of more than a
+/// fifth of pageWidth turns to the next page (left) or the previous one (right).
 /// </summary>
 public class PageView : MonoBehaviour
 {
@@ -15,6 +16,25 @@ public class PageView : MonoBehaviour
     public Action<int> OnPageChanged = (i) => { };
 
     private List<GameObject> _pages = new List<GameObject>();
+    private int _index;
+    private float _pressX;
+
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            _pressX = Input.mousePosition.x;
+        }
+        else if (Input.GetMouseButtonUp(0))
+        {
+            float delta = Input.mousePosition.x - _pressX;
+            int index = Mathf.Clamp(_index + (delta < 0 ? 1 : -1), 0, _pages.Count - 1);
+            if (Mathf.Abs(delta) > pageWidth / 5 && index != _index)
+            {
+                SetPage(index, true);
+            }
+        }
+    }
 
     public void InitPageWithList(List<GameObject> pages)
     {
@@ -36,6 +56,7 @@ public class PageView : MonoBehaviour
 
     public void SetPage(int index, bool animated)
     {
+        _index = index;
         Vector3 pos = new Vector3(-index * pageWidth, 0, 0);
         if (animated)
         {

@@ -61,6 +61,25 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void StagePages_InfoShowsTheBack_AndASwipeOrATapTurnsItToTheFront()
+    {
+        Launch(coins: 100);
+        Run("click Canvas/Main/Classic", "wait 0.5", "click " + Classic + "Page0/Front/Info", "wait 0.5");
+        Assert.Equal("Player who scores the most points in 30 seconds wins.", Text(Classic + "Page0/Back/Desc"));
+        Assert.False(Shown(Classic + "Page0/Front"));
+
+        Run("drag 500 600 100 600", "wait 0.5");
+        Assert.Equal(-640f, GameObject.Find(Classic.TrimEnd('/')).transform.localPosition.x);
+        Assert.True(Shown(Classic + "Page0/Front"));
+
+        Run("click " + Classic + "Page1/Front/Info", "wait 0.5", "click " + Classic + "Page1", "wait 0.5");
+        Assert.True(Shown(Classic + "Page1/Front"));
+        Assert.False(Shown("Canvas/Classic_Match"));
+        Assert.Equal(100, Coins);
+        NoErrors();
+    }
+
+    [Fact]
     public void ClassicMatch_TakesTheFee_AndAWinAddsThePrize()
     {
         Launch(coins: 120);
