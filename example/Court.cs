@@ -308,7 +308,7 @@ public static partial class Scenes
         c._panelManager = menu;
         c._fixPoint = new ShootPoint { angle = 0, z = 4 };
         c._plusScoreText = PlusScore("PlusScore", t);
-        c._mainMenu = Panel("Main", t);
+        c._mainMenu = Add<Animator>("Main", t);
         c._player = Player(c._mainMenu.transform, "Player");
         c._tipPanel = Panel("Tip", t);
         Transform tip = c._tipPanel.transform;

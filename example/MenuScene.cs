@@ -9,7 +9,8 @@ public static partial class Scenes
     {
         PanelManager menu;
         Transform canvas = Canvas(out menu);
-        Obj("MainMenu").AddComponent<MainMenuCore>();
+        GameObject mainMenu = Obj("MainMenu");
+        mainMenu.AddComponent<MainMenuCore>();
 
         Animator main = Panel("Main", canvas);
         Animator single = Panel("Single_Player", canvas);
@@ -22,12 +23,20 @@ public static partial class Scenes
         GameObject facebookRank = Obj("Facebook_Rank", canvas, false);
         GameObject google = Obj("Google", canvas, false);
 
-        Btn("Single", main.transform, menu, "OpenPanel", single);
-        Btn("Missions", main.transform, menu, "OpenPanel", missions);
-        Btn("Classic", main.transform, menu, "OpenPanel", classicSelect);
-        Btn("Tournament", main.transform, menu, "OpenPanel", csSelect);
-        Btn("Facebook", main.transform, facebook, "SetActive", true);
-        Btn("Google", main.transform, google, "SetActive", true);
+        Button[] mainButtons =
+        {
+            Btn("Single", main.transform, menu, "OpenPanel", single),
+            Btn("Missions", main.transform, menu, "OpenPanel", missions),
+            Btn("Classic", main.transform, menu, "OpenPanel", classicSelect),
+            Btn("Tournament", main.transform, menu, "OpenPanel", csSelect),
+            Btn("Facebook", main.transform, facebook, "SetActive", true),
+            Btn("Google", main.transform, google, "SetActive", true),
+        };
+        // The scene keeps the Main panel's buttons off; its SceneLoadingCore turns them on.
+        SceneLoadingCore loading = mainMenu.AddComponent<SceneLoadingCore>();
+        loading.Objects = System.Array.ConvertAll(mainButtons, b => b.gameObject);
+        foreach (GameObject go in loading.Objects)
+            go.SetActive(false);
 
         SinglePlayerPage page = single.gameObject.AddComponent<SinglePlayerPage>();
         page.records = new Text[6];

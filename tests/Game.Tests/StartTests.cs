@@ -24,7 +24,8 @@ public class StartTests : GameTest
     {
         Launch();
         Assert.Equal("MenuScene", Scene);
-        Assert.True(Shown("Canvas/Main/Single"));
+        foreach (string button in new[] { "Single", "Missions", "Classic", "Tournament", "Facebook", "Google" })
+            Assert.True(Shown("Canvas/Main/" + button));
         NoErrors();
     }
 
@@ -76,6 +77,7 @@ public class StartTests : GameTest
         Assert.Equal("Adjust the angle and strength , then release!", Text(Tip + "/Guide"));
 
         ShootAndScore();
+        Assert.Equal("3", Text("Canvas/NewGuide/Main/PlayerScore"));
         Run("wait 1");
         Assert.Equal("Well done! You already know how to shoot, let's shoot 3 baskets!", Text(Tip + "/Guide"));
         TapOn();
@@ -97,7 +99,7 @@ public class StartTests : GameTest
         Assert.Equal(110, Coins);
         Assert.Equal(6, Cash);
         Assert.Equal(0, PlayerPrefs.GetInt("New_Guide", 1));
-        Run("click Canvas/NewGuide/Reward/Home");
+        Run("click Canvas/NewGuide/Reward/Home", "wait 0.1");
         Assert.Equal("MenuScene", Scene);
         Assert.True(Shown("Canvas/Main/Single"));
         NoErrors();
