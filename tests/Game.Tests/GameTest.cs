@@ -59,6 +59,8 @@ public abstract class GameTest : IDisposable
 
     protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
+    protected static AudioSource Music { get { return GameObject.Find("Global/Music").GetComponent<AudioSource>(); } }
+
     protected static int Coins { get { return PlayerPrefs.GetInt("Coin_Count"); } }
     protected static int Cash { get { return PlayerPrefs.GetInt("Cash_Count"); } }
 

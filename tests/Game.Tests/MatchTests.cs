@@ -152,10 +152,10 @@ public class MatchTests : GameTest
 
         Run("click Canvas/Shop/Close", "click Canvas/CS_Select/PageView/Content/Page1", "wait 1");
         Assert.True(Shown("Canvas/CS_Match/Search/Matcher"));
-        Assert.Equal("Searching", GameObject.Find("Global/Music").GetComponent<AudioSource>().clip.name);
+        Assert.Equal("Searching", Music.clip.name);
         Assert.Equal(50, Coins);
         Run("wait 3");
-        Assert.Equal("OutGame", GameObject.Find("Global/Music").GetComponent<AudioSource>().clip.name);
+        Assert.Equal("OutGame", Music.clip.name);
         Assert.Equal("Ann", Text(Bracket + "Match_0/Name1"));
         var names = new System.Collections.Generic.HashSet<string>();
         for (int i = 0; i < 4; i++)

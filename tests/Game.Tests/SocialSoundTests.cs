@@ -21,7 +21,6 @@ public class SocialSoundTests : GameTest
         Log.Clear();
     }
 
-    static AudioSource Music { get { return GameObject.Find("Global/Music").GetComponent<AudioSource>(); } }
     static AudioSource Sound { get { return GameObject.Find("Global/Sound").GetComponent<AudioSource>(); } }
 
     static string Cell(Transform row, string name)

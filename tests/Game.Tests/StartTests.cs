@@ -45,10 +45,9 @@ public class StartTests : GameTest
         for (int i = 1; i < shown.Count; i++)
             Assert.InRange(shown[i] - shown[i - 1], 0, 1);
         Assert.Equal("S3", Scene);
-        AudioSource music = GameObject.Find("Global/Music").GetComponent<AudioSource>();
-        Assert.True(music.isPlaying);
-        Assert.Equal("OutGame", music.clip.name);
-        Assert.Equal(0.2f, music.volume);
+        Assert.True(Music.isPlaying);
+        Assert.Equal("OutGame", Music.clip.name);
+        Assert.Equal(0.2f, Music.volume);
         NoErrors();
     }
 
