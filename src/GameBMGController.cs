@@ -89,6 +89,7 @@ public class GameBMGController : MonoBehaviour
 
     private void SmoothVolume(float to)
     {
+        StopAllCoroutines();
         StartCoroutine(VolumeTimer(to));
     }
 

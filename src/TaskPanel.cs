@@ -47,6 +47,7 @@ public class TaskPanel : MonoBehaviour
 		{
 			DestroyImmediate (go);
 		}
+		_itemList.Clear ();
 		_scroll.verticalNormalizedPosition = 1;
 		if (Task.all.Count > 0)
 		{
