@@ -112,8 +112,8 @@ public class ChallengeUIManger : MonoBehaviour {
             Destroy(_pageParent.GetChild(i).gameObject);
         }
 
-        ChallengeScorePage target = (Instantiate(_targetPrefab) as GameObject).GetComponent<ChallengeScorePage>();
-        ChallengeScorePage self = (Instantiate(_selfPrefab) as GameObject).GetComponent<ChallengeScorePage>();
+        ChallengeScorePage target = Instantiate(_targetPrefab).GetComponent<ChallengeScorePage>();
+        ChallengeScorePage self = Instantiate(_selfPrefab).GetComponent<ChallengeScorePage>();
 
         target.SetScore(_controller.GetTarget(_controller._currentLevel));
         target.transform.SetParent(_pageParent);
@@ -135,9 +135,9 @@ public class ChallengeUIManger : MonoBehaviour {
             Destroy(_pageParent.GetChild(i).gameObject);
         }
 
-        ChallengeScorePage target = (Instantiate(_targetPrefab) as GameObject).GetComponent<ChallengeScorePage>();
-        ChallengeScorePage self = (Instantiate(_selfPrefab) as GameObject).GetComponent<ChallengeScorePage>();
-        ChallengeScorePage next = (Instantiate(_targetPrefab) as GameObject).GetComponent<ChallengeScorePage>();
+        ChallengeScorePage target = Instantiate(_targetPrefab).GetComponent<ChallengeScorePage>();
+        ChallengeScorePage self = Instantiate(_selfPrefab).GetComponent<ChallengeScorePage>();
+        ChallengeScorePage next = Instantiate(_targetPrefab).GetComponent<ChallengeScorePage>();
 
         target.SetScore(_controller.GetTarget(_controller._currentLevel));
         target.transform.SetParent(_pageParent);
@@ -194,8 +194,8 @@ public class ChallengeUIManger : MonoBehaviour {
             Destroy(_pageParent.GetChild(i).gameObject);
         }
 
-        ChallengeScorePage target = (Instantiate(_targetPrefab) as GameObject).GetComponent<ChallengeScorePage>();
-        ChallengeScorePage self = (Instantiate(_selfPrefab) as GameObject).GetComponent<ChallengeScorePage>();
+        ChallengeScorePage target = Instantiate(_targetPrefab).GetComponent<ChallengeScorePage>();
+        ChallengeScorePage self = Instantiate(_selfPrefab).GetComponent<ChallengeScorePage>();
 
         target.SetScore(_controller.GetTarget(_controller._currentLevel));
         target.transform.SetParent(_pageParent);

@@ -80,8 +80,8 @@ public class GameSceneManager : MonoBehaviour
             int resourceWidth = 640;
             int resourceHeight = 960;
 
-            float resRatio = (float)resourceWidth / (float)resourceHeight;
-            float sourceRatio = (float)sourceWidth / (float)sourceHeight;
+            float resRatio = (float)resourceWidth / resourceHeight;
+            float sourceRatio = (float)sourceWidth / sourceHeight;
 
             // Widens or heightens the 640x960 design to match the screen's aspect. For a 1080x1920
             // screen, the ratio 0.5625 is below 0.667, so the height becomes
@@ -91,7 +91,7 @@ public class GameSceneManager : MonoBehaviour
             else if (resRatio > sourceRatio)
                 resourceHeight = Mathf.FloorToInt(resourceWidth / sourceRatio);
 
-            float ratio = (float)resourceWidth / (float)sourceWidth;
+            float ratio = (float)resourceWidth / sourceWidth;
 
             if (ratio < 1)
             {

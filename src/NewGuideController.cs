@@ -204,7 +204,7 @@ public class NewGuideController : GameController
     public void SkipButtonCallback()
     {
         GameSoundController.share.PlayButton();
-        GameObject go = Instantiate(_confirmDialog) as GameObject;
+        GameObject go = Instantiate(_confirmDialog);
         ConfirmDialog dialog = go.GetComponent<ConfirmDialog>();
         // Dialog is parented to the tip panel so it shows over the tutorial; the game stays paused
         // until confirm or cancel.

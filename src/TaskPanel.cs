@@ -71,7 +71,7 @@ public class TaskPanel : MonoBehaviour
 					{
 						findMission = false;
 
-						GameObject go = Instantiate (_taskItemPrefab)as GameObject;
+						GameObject go = Instantiate (_taskItemPrefab);
 
 						go.transform.SetParent (_scroll.content);
                         go.transform.localScale = Vector3.one;
