@@ -19,9 +19,7 @@ public class BallProfile
     /// </summary>
     public BallProfile GetClone()
     {
-        BallProfile temp = new BallProfile();
-        temp = (BallProfile)this.MemberwiseClone();
-        return temp;
+        return (BallProfile)this.MemberwiseClone();
     }
 
     /// <summary>

@@ -130,7 +130,7 @@ public class ChallengeController : SingleModelController
     public int GetTarget(int level)
     {
         int length = _challengeLevelScores.Length;
-        int result = _challengeLevelScores[0];
+        int result;
         if (level >= length)
         {
             result =  (level - length) * 250 + _challengeLevelScores[length - 1];

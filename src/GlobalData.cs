@@ -99,7 +99,6 @@ public class GlobalData : MonoBehaviour
 
     public int GetSingleRecord(SingleType type)
     {
-         int record = 0;
          string tag = string.Empty;
          switch (type)
          {
@@ -122,9 +121,7 @@ public class GlobalData : MonoBehaviour
                  tag = "SR_ThreePoint";
                  break;
          }
-         record = PlayerPrefs.GetInt(tag, 0);
-
-         return record;
+         return PlayerPrefs.GetInt(tag, 0);
     }
 
     /// <summary>

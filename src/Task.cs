@@ -43,12 +43,11 @@ using System;
         public int skipCost;
 
         /// <summary>
-        /// Shallow copy. The new instance is overwritten at once, and taskID −1 marks the clone.
+        /// Shallow copy; taskID −1 marks the clone.
         /// </summary>
         public TaskProfile GetClone()
         {
-            TaskProfile t = new TaskProfile();
-            t = (TaskProfile)MemberwiseClone();
+            TaskProfile t = (TaskProfile)MemberwiseClone();
             t.taskID = -1;
 
             return t;
