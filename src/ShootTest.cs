@@ -133,9 +133,8 @@ public class ShootTest : ShootBase
             target.y = 0;
             Vector3 dir = target;
             dir.Normalize();
-            // 57.2957802 is degrees per radian. The angle is measured from local +z toward +x, so
-            // dir (1,0,0) gives 90 − 0 = 90°.
-            float deg = 90.0f - Mathf.Atan2(dir.z, dir.x) * 57.2957802f;
+            // The angle is measured from local +z toward +x, so dir (1,0,0) gives 90 − 0 = 90°.
+            float deg = 90.0f - Mathf.Atan2(dir.z, dir.x) * Mathf.Rad2Deg;
             // The target was converted into the ball's local space, so the ball's own yaw is added
             // back.
             deg += _currentBall.transform.localRotation.eulerAngles.y;
@@ -191,7 +190,7 @@ public class ShootTest : ShootBase
         _ballIsReady = false;
         EventBallIsReady(false);
         // calculate z and y force
-        float z_vel = _zVelocity * Mathf.Tan(_currentBall.transform.localEulerAngles.y * 0.017453292f);
+        float z_vel = _zVelocity * Mathf.Tan(_currentBall.transform.localEulerAngles.y * Mathf.Deg2Rad);
         // Solves y = v·t + ½·g·t² for v, so the ball reaches ring height after _flyTime. A rise of
         // 1 with t = 1 and g = −9.81 gives v = 5.905.
         float y_vel = (_ringTrans.localPosition.y - _currentBall.transform.localPosition.y - 0.5f * Physics.gravity.y * _flyTime * _flyTime) / _flyTime;
