@@ -258,20 +258,20 @@ public class GlobalData : MonoBehaviour
     }
 
     /// <summary>
-    /// A negative val spends money; the total is not clamped at zero. temp + val is unchecked int
+    /// A negative val spends money; the total is not clamped at zero. count + val is unchecked int
     /// arithmetic, so it wraps past int.MaxValue. Types missing from the switch read 0 and write
     /// nothing.
     /// </summary>
     public void AddUserMoney(MoneyType type, int val)
     {
-        int temp = GetUserMoney(type);
+        int count = GetUserMoney(type);
         switch (type)
         {
             case MoneyType.Cash:
-                PlayerPrefs.SetInt("Cash_Count", temp + val);
+                PlayerPrefs.SetInt("Cash_Count", count + val);
                 break;
             case MoneyType.Coin:
-                PlayerPrefs.SetInt("Coin_Count", temp + val);
+                PlayerPrefs.SetInt("Coin_Count", count + val);
                 break;
         }
     }

@@ -113,8 +113,8 @@ public class SingleModelController : GameController
         _currentTask = TaskManager.share._currentTask;
         _isTaskMode = _currentTask != null;
 
-        GameObject ball = Instantiate(Resources.Load("Prefabs/Player", typeof(GameObject))) as GameObject;
-        _player.shootor = ball.GetComponent<ShootBase>();
+        GameObject go = Instantiate(Resources.Load("Prefabs/Player", typeof(GameObject))) as GameObject;
+        _player.shootor = go.GetComponent<ShootBase>();
         _player.shootor.transform.position = HoopCore.share.PlayerPosition;
 
         _player.InitBall();
@@ -326,10 +326,10 @@ public class SingleModelController : GameController
         {
             _rewardCond.hoopGoals++;
             _player.HoopGoals++;
-            HoopCore H = HoopCore.share;
-            if (H.IsBonusShow)
+            HoopCore hoop = HoopCore.share;
+            if (hoop.IsBonusShow)
             {
-                if (H.BonusType == HoopBonusType.SCORE)
+                if (hoop.BonusType == HoopBonusType.SCORE)
                 {
                     addScore = (2 + HoopCore.share.BonusValue) * _player.ScoreFactor;
 
@@ -339,14 +339,14 @@ public class SingleModelController : GameController
                     index = Mathf.Clamp(index, 0, 2);
                     _player.hoopBonus[index]++;
                 }
-                else if (H.BonusType == HoopBonusType.BALL)
+                else if (hoop.BonusType == HoopBonusType.BALL)
                 {
                     addScore = 2 * _player.ScoreFactor;
 
                     LeftBall += (HoopCore.share.BonusValue);
                     _player.hoopBonus[3]++;
                 }
-                else if (H.BonusType == HoopBonusType.TIME)
+                else if (hoop.BonusType == HoopBonusType.TIME)
                 {
                     addScore = 2 * _player.ScoreFactor;
 
@@ -354,7 +354,7 @@ public class SingleModelController : GameController
                     _player.hoopBonus[4]++;
                 }
                 _bonusGetTip.SetActive(true);
-                H.HideBonus();
+                hoop.HideBonus();
             }
             else
             {
